@@ -60,6 +60,8 @@ namespace HUM232U
             this.timer_1s = new System.Windows.Forms.Timer(this.components);
             this.label_MSG = new System.Windows.Forms.Label();
             this.checkBox1 = new System.Windows.Forms.CheckBox();
+            this.defaultbtn = new System.Windows.Forms.Button();
+            this.editbtn = new System.Windows.Forms.Button();
             this.groupBox4.SuspendLayout();
             this.groupBox5.SuspendLayout();
             this.groupBox1.SuspendLayout();
@@ -76,6 +78,8 @@ namespace HUM232U
             // 
             // groupBox4
             // 
+            this.groupBox4.Controls.Add(this.defaultbtn);
+            this.groupBox4.Controls.Add(this.editbtn);
             this.groupBox4.Controls.Add(this.checkBox1);
             this.groupBox4.Controls.Add(this.txtPort);
             this.groupBox4.Controls.Add(this.label1);
@@ -100,6 +104,7 @@ namespace HUM232U
             // txtPort
             // 
             resources.ApplyResources(this.txtPort, "txtPort");
+            this.txtPort.Enabled = false;
             this.txtPort.Name = "txtPort";
             // 
             // label1
@@ -131,11 +136,13 @@ namespace HUM232U
             // 
             this.textBox5.BorderStyle = System.Windows.Forms.BorderStyle.None;
             resources.ApplyResources(this.textBox5, "textBox5");
+            this.textBox5.Enabled = false;
             this.textBox5.Name = "textBox5";
             // 
             // textBox4
             // 
             resources.ApplyResources(this.textBox4, "textBox4");
+            this.textBox4.Enabled = false;
             this.textBox4.Name = "textBox4";
             // 
             // comboBox_emailType
@@ -148,6 +155,7 @@ namespace HUM232U
             resources.GetString("comboBox_emailType.Items3"),
             resources.GetString("comboBox_emailType.Items4")});
             resources.ApplyResources(this.comboBox_emailType, "comboBox_emailType");
+            this.comboBox_emailType.Enabled = false;
             this.comboBox_emailType.Name = "comboBox_emailType";
             this.comboBox_emailType.SelectedIndexChanged += new System.EventHandler(this.comboBox_emailType_SelectedIndexChanged);
             // 
@@ -184,6 +192,7 @@ namespace HUM232U
             // tbx_sendEMailPassword
             // 
             resources.ApplyResources(this.tbx_sendEMailPassword, "tbx_sendEMailPassword");
+            this.tbx_sendEMailPassword.Enabled = false;
             this.tbx_sendEMailPassword.Name = "tbx_sendEMailPassword";
             this.tbx_sendEMailPassword.UseSystemPasswordChar = true;
             // 
@@ -200,6 +209,7 @@ namespace HUM232U
             // tbx_sendEMailName
             // 
             resources.ApplyResources(this.tbx_sendEMailName, "tbx_sendEMailName");
+            this.tbx_sendEMailName.Enabled = false;
             this.tbx_sendEMailName.Name = "tbx_sendEMailName";
             // 
             // label24
@@ -343,6 +353,20 @@ namespace HUM232U
             this.checkBox1.UseVisualStyleBackColor = true;
             this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged_1);
             // 
+            // defaultbtn
+            // 
+            resources.ApplyResources(this.defaultbtn, "defaultbtn");
+            this.defaultbtn.Name = "defaultbtn";
+            this.defaultbtn.UseVisualStyleBackColor = true;
+            this.defaultbtn.Click += new System.EventHandler(this.defaultbtn_Click);
+            // 
+            // editbtn
+            // 
+            resources.ApplyResources(this.editbtn, "editbtn");
+            this.editbtn.Name = "editbtn";
+            this.editbtn.UseVisualStyleBackColor = true;
+            this.editbtn.Click += new System.EventHandler(this.editbtn_Click);
+            // 
             // Email
             // 
             resources.ApplyResources(this, "$this");
@@ -418,5 +442,7 @@ namespace HUM232U
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.TextBox txtPort;
         private System.Windows.Forms.CheckBox checkBox1;
+        private System.Windows.Forms.Button defaultbtn;
+        private System.Windows.Forms.Button editbtn;
     }
 }

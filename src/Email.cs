@@ -80,7 +80,6 @@ namespace HUM232U
                 // set up delivery method of email
                 client.DeliveryMethod = SmtpDeliveryMethod.Network;		//邮件发送方式
                 client.EnableSsl = Properties.Settings.Default.isSLL;          //如果服务器支持安全链接则为true否则false
-                client.UseDefaultCredentials = true;			//使用默认凭证
                 client.Credentials = (ICredentialsByHost)new NetworkCredential(fromAddress, Properties.Settings.Default.fromemailpassword);		//提供身份验证凭据
                 client.Send(message);
                 ii++;
@@ -769,6 +768,7 @@ namespace HUM232U
 
                     if (checkBox_1by1.Checked == true)
                     {
+                        timer1by1Email.Interval = (Properties.Settings.Default.Email_1by1IntervalMS) * 1000;
                         timer1by1Email.Start();
                         timer1by1Email.Enabled = true;
                         timer_1s.Start();
